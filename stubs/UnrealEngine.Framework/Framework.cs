@@ -13,7 +13,7 @@ namespace UnrealEngine.Framework
 
     public static class Assert
     {
-        // Like the engine, a failed assertion is logged and play goes on.
+        // A failed assertion is logged and play goes on, so the async void scripts are not brought down.
         public static void IsTrue(bool condition)
         {
             if (!condition) Debug.Log(LogLevel.Error, "Assertion failed");
