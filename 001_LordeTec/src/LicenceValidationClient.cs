@@ -61,18 +61,6 @@ namespace LordeTec
             };
 
             await _connection.StartAsync();
-
-            var validData = new RegistrationData()
-            {
-                companyName = _companyName,
-                productName = _productName,
-                hardwareId = new DeviceIdBuilder()
-                  .AddMacAddress(excludeWireless: false)
-                  .AddMachineName()
-                  .AddUserName()
-                  .AddOsVersion()
-                  .ToString()
-            };
         }
 
         public async Task SendValidationData()
